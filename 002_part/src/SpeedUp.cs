@@ -1,0 +1,79 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class SpeedUp : MonoBehaviour {
+
+	private float[] pos;
+	private int dir;
+	public Transform destroyer;
+	public AudioClip clip;
+	private CarController cc;
+	
+	public SpeedUp () {
+		pos = new float[] {-80, 0, 80} ;
+	}
+	
+	public void Start () {
+		transform.position = new Vector3
+						  (
+						  		pos[Random.Range(0, 3)],
+						  		22,
+						  		transform.position.z + Random.Range(25000, 30000)
+						  );
+		// Requires an object tagged "player" carrying a CarController at start; otherwise cc stays
+		// null and the pickup trigger throws.
+		cc = GameObject.FindGameObjectWithTag("player").GetComponent(typeof(CarController)) as CarController;
+		// dir is seeded from the world x (-80, 0 or 80), not a lane index; the clamp below forces
+		// it back into 0..2.
+		dir = (int) transform.position.x;
+	}
+	
+	/// <summary>
+	/// Meeting a star steps this pickup one lane to the right, wrapping from the right lane back to
+	/// the left, so the two never overlap.
+	/// </summary>
+	public IEnumerator OnTriggerEnter (Collider coll) {
+		if(coll.tag == "star") {
+			int temp = dir;
+			for(int i = 0; i < 3; i++)
+				if(i == temp) {
+					if(i == 0 || i == 1)
+						dir++;
+					if(i == 2)
+						dir = 0;
+				} 
+			dir = Mathf.Clamp(dir, 0, 2);
+			Vector3 newPos = transform.position;
+			newPos.x = pos[dir];
+			transform.position = newPos;
+		}
+		if(coll.tag == "player") {
+			int temp = cc.currSpeed;
+			Sounds.Play(clip);
+			// The boost is relative to the speed at pickup time; after 9 seconds the cap settles 5
+			// above that speed, so each pickup raises the cap a little.
+			cc.maxSpeed = temp + 60;
+			gameObject.transform.position = new Vector3
+						  (
+						  		pos[Random.Range(0, 3)],
+						  		22,
+						  		coll.transform.position.z + Random.Range(50000, 85000)
+						  );			
+			yield return new WaitForSeconds(9);
+			cc.maxSpeed = temp + 5;
+		}
+	}
+	
+	public void Update () {
+		if(transform.position.z < destroyer.position.z) {
+			transform.position = new Vector3
+						  (
+						  		pos[Random.Range(0, 3)],
+						  		22,
+						  		destroyer.position.z + Random.Range(40000, 60000)
+						  );
+			dir = (int) transform.position.x;
+		}
+	}
+}
