@@ -81,15 +81,19 @@ public class PluginsController : MonoBehaviour
 	
 	void InitLeaderBoards()
 	{
+		GameCenter.Authenticate();
 	}
 	public static void ShowLeaderboards()
 	{
+		GameCenter.ShowLeaderboards();
 	}
 	public static void ShowAchievements()
 	{
+		GameCenter.ShowAchievements();
 	}
 	public static void ReportScore(long score,string leaderboardID)
 	{
+		GameCenter.ReportScore(score,leaderboardID);
 	}
 	public static void ShowWebPage(string url)
 	{

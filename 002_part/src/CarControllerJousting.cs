@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum Lane {
-	Left,
-	Center,
-	Right
-};
-
 [System.Serializable]
 public class CarControllerJousting : MonoBehaviour {
 

@@ -1,0 +1,28 @@
+// Stands in for the sprite library (SpriteManager 2 / EZ GUI): its types the scripts name, and PlayAnim.
+using UnityEngine;
+
+public abstract class SpriteRoot : MonoBehaviour
+{
+	public enum ANCHOR_METHOD { UPPER_LEFT, UPPER_CENTER, UPPER_RIGHT, MIDDLE_LEFT, MIDDLE_CENTER, MIDDLE_RIGHT, BOTTOM_LEFT, BOTTOM_CENTER, BOTTOM_RIGHT, TEXTURE_OFFSET }
+}
+
+public class PackedSprite : SpriteRoot
+{
+	public string playing;
+
+	// Prints when the animation playing changes.
+	public void PlayAnim(string name)
+	{
+		if (name != playing)
+			Host.Print("PackedSprite " + gameObject.name + " plays " + name);
+		playing = name;
+	}
+}
+
+public class CSpriteFrame
+{
+}
+
+public class TextureAnim
+{
+}
