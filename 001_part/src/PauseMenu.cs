@@ -57,7 +57,7 @@ public class PauseMenu : MonoBehaviour
 			if (orientation == UnityEngine.ScreenOrientation.Portrait || orientation == UnityEngine.ScreenOrientation.PortraitUpsideDown)
 			{
 				Transform pauseMenu = Resources.Load("Pause Menu (Portrait)",typeof(Transform)) as Transform;
-				Instantiate(pauseMenu,pauseMenu.position,pauseMenu.rotation);
+				instance = (Instantiate(pauseMenu,pauseMenu.position,pauseMenu.rotation) as Transform).GetComponent<PauseMenu>();
 			}
 		}
 	}
@@ -75,10 +75,12 @@ public class PauseMenu : MonoBehaviour
 
 	void Start()
 	{
-		// The first Start deactivates the new instance, so the first Show after creation does not
-		// display it.
-		instance = this;
-		this.gameObject.SetActive(false);
+		// A menu already in the level starts hidden until Show; the one Show made stays shown.
+		if (instance != this)
+		{
+			instance = this;
+			this.gameObject.SetActive(false);
+		}
 		SetCorrectSettingsState();
 		InvokeRepeating("SetCorrectSettingsState",1.0f,1.0f);
 	}

@@ -103,8 +103,8 @@ public class CarController : MonoBehaviour
 				}
 				
 				carTransform.Translate(Vector3.forward*(deltaTime * currSpeed));
-				// Starts a new coroutine every physics step while running; each one sets
-				// TapToStart active 1.5 s later.
+				// Starts a new coroutine every physics step while running; each one hides
+				// TapToStart 1.5 s later.
 				StartCoroutine(HideGUI());
 			}
 		
@@ -114,7 +114,7 @@ public class CarController : MonoBehaviour
 	public IEnumerator HideGUI()
 	{
 		yield return new WaitForSeconds(1.5f);
-		TapToStart.SetActive(true);
+		TapToStart.SetActive(false);
 	}
 	
 	public void Main(){}

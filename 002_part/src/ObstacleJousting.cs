@@ -29,7 +29,7 @@ public class ObstacleJousting : MonoBehaviour {
 			
 	public void Updates() {
 		if(cc.started) {
-			if(transform.position.z >= destroyer.position.z)
+			if(transform.position.z < destroyer.position.z)
 				Reposition();
 		}
 	}

@@ -24,9 +24,8 @@ public class SpeedUp : MonoBehaviour {
 		// Requires an object tagged "player" carrying a CarController at start; otherwise cc stays
 		// null and the pickup trigger throws.
 		cc = GameObject.FindGameObjectWithTag("player").GetComponent(typeof(CarController)) as CarController;
-		// dir is seeded from the world x (-80, 0 or 80), not a lane index; the clamp below forces
-		// it back into 0..2.
-		dir = (int) transform.position.x;
+		// dir is the lane index of the world x, as the star branch below reads it.
+		dir = System.Array.IndexOf(pos, transform.position.x);
 	}
 	
 	/// <summary>
@@ -73,7 +72,7 @@ public class SpeedUp : MonoBehaviour {
 						  		22,
 						  		destroyer.position.z + Random.Range(40000, 60000)
 						  );
-			dir = (int) transform.position.x;
+			dir = System.Array.IndexOf(pos, transform.position.x);
 		}
 	}
 }

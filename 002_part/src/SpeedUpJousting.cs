@@ -20,9 +20,8 @@ public class SpeedUpJousting : MonoBehaviour {
 	public void Start() {
 		// Placed 25000 to 30000 units ahead so the first pickup does not appear at the start.
 		transform.position = new Vector3(pos[UnityEngine.Random.Range(0,3)], 22, transform.position.z + UnityEngine.Random.Range(25000, 30000));
-		// dir holds the x coordinate (-80, 0 or 80), not a lane index; the star branch clamps it
-		// to 0..2 before indexing.
-		dir = (int)transform.position.x;
+		// dir holds the lane index of the x coordinate, as the star branch reads it.
+		dir = Array.IndexOf(pos, transform.position.x);
 		InvokeRepeating("Updates", .2f, .2f);
 		
 		// Original materials are cached so SetToNormal can restore them after ghostMaterial is
@@ -68,9 +67,9 @@ public class SpeedUpJousting : MonoBehaviour {
 	}
 	
 	public void Updates() {
-		if(transform.position.z >= destroyer.position.z) {
+		if(transform.position.z < destroyer.position.z) {
 			transform.position = new Vector3(pos[UnityEngine.Random.Range(0,3)], 22, destroyer.position.z + UnityEngine.Random.Range(40000, 60000));
-			dir = (int)transform.position.x;
+			dir = Array.IndexOf(pos, transform.position.x);
 		}
 		
 	}

@@ -51,7 +51,7 @@ public class ZombieObstacle : MonoBehaviour {
 	
 	public void Updates() {
 		if(cc.started) {
-			if(transform.position.z >= destroyer.position.z)
+			if(transform.position.z < destroyer.position.z)
 				Reposition();
 		}
 	}

@@ -23,7 +23,7 @@ public class starsControl : MonoBehaviour {
 	
 	public IEnumerator OnTriggerEnter (Collider coll) {
 		if(coll.tag == "player") {
-			gameObject.SetActive(true);
+			gameObject.SetActiveRecursively(true);
 			// Random.Range with int arguments returns 0..2, a valid index into pos.
 			spawnPoint = Random.Range(0, 3);
 			transform.position = new Vector3
