@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // The horse runner: the rider gallops along +z in lanes x -70 / 0 / 70, seen by an orthographic camera
-// behind and above it (size 300). Tilt: Accelerometer1 steers the armature, under a pivot of its own
+// behind and above it (size 480). Tilt: Accelerometer1 steers the armature, under a pivot of its own
 // that CarController1 keeps in the middle lane; swipes only start the run.
 public static partial class Levels
 {
@@ -36,8 +36,8 @@ public static partial class Levels
 		shadow.AddComponent<Shadow1>().target = armature.transform;
 		cc.shadow = shadow.AddComponent<ShadowController>();
 
-		Camera cam = MakeCamera("carCam", rider.transform, new Vector3(0, 150, -400), 300, "MainCamera");
-		GameObject pause = Box("PauseButton", cam.transform, new Vector3(150, 250, 50), new Vector3(60, 60, 10), false);
+		Camera cam = MakeCamera("carCam", rider.transform, new Vector3(0, 150, -400), 480, "MainCamera");
+		GameObject pause = Box("PauseButton", cam.transform, new Vector3(240, 400, 50), new Vector3(60, 60, 10), false);
 		pause.AddComponent<PauseControl>();
 		Transform destroyer = Make("Destroyer", rider.transform, new Vector3(0, 0, -600)).transform;
 
@@ -49,8 +49,8 @@ public static partial class Levels
 			input.swipeTimeThreshold = 0;
 
 		Transform hud = Make("HUD", cam.transform, new Vector3(0, 0, 60)).transform;
-		score.scoreGUI = Text("Score Text", hud, new Vector3(-180, 270, 0));
-		score.highScoreGUI = Text("High Score Text", hud, new Vector3(-180, 240, 0));
+		score.scoreGUI = Text("Score Text", hud, new Vector3(-288, 432, 0));
+		score.highScoreGUI = Text("High Score Text", hud, new Vector3(-288, 384, 0));
 
 		CarCollider1 carColl = armature.AddComponent<CarCollider1>();
 		cc.carColl = carColl;
@@ -66,24 +66,24 @@ public static partial class Levels
 		armature.AddComponent<AudioSource>();
 
 		StarCollect1 sc = armature.AddComponent<StarCollect1>();
-		sc.starsGUI = Text("Stars Text", hud, new Vector3(100, 270, 0), "0");
-		sc.multiplierGUI = Text("Multiplier Text", hud, new Vector3(100, 240, 0), "x 1");
-		sc.starsBar = Make("Stars Bar", hud, new Vector3(180, 100, 0)).transform;
+		sc.starsGUI = Text("Stars Text", hud, new Vector3(160, 432, 0), "0");
+		sc.multiplierGUI = Text("Multiplier Text", hud, new Vector3(160, 384, 0), "x 1");
+		sc.starsBar = Make("Stars Bar", hud, new Vector3(288, 160, 0)).transform;
 		sc.starsBar.localScale = new Vector3(20, 200, 1);
 		sc.starBurst = Make("Star Burst", armature.transform, Vector3.zero).AddComponent<ParticleEmitter>();
 		sc.clip = new AudioClip("multiplier");
 
 		// The panel waits above the view and slides down to the camera's middle (local 532, 36).
 		Transform holder = Make("Results Holder", cam.transform, new Vector3(-532, -36, 40)).transform;
-		Results1 results = Make("Results", holder, new Vector3(532, 800, 0)).AddComponent<Results1>();
+		Results1 results = Make("Results", holder, new Vector3(532, 1280, 0)).AddComponent<Results1>();
 		carColl.result = results;
 		results.myScore = score;
 		results.sc = sc;
-		results.starsGUI = Text("Results Stars", results.transform, new Vector3(0, 80, 0));
-		results.distanceGUI = Text("Results Distance", results.transform, new Vector3(0, 40, 0));
+		results.starsGUI = Text("Results Stars", results.transform, new Vector3(0, 128, 0));
+		results.distanceGUI = Text("Results Distance", results.transform, new Vector3(0, 64, 0));
 		results.multiplier = Text("Results Multiplier", results.transform, Vector3.zero);
-		results.totalScore = Text("Results Total", results.transform, new Vector3(0, -60, 0));
-		results.fadingTap = Make("Fading Tap", results.transform, new Vector3(0, -140, 0));
+		results.totalScore = Text("Results Total", results.transform, new Vector3(0, -96, 0));
+		results.fadingTap = Make("Fading Tap", results.transform, new Vector3(0, -224, 0));
 		results.fadingTap.AddComponent<Animation>();
 		results.objectsToHide = new[] { hud, pause.transform };
 

@@ -4,9 +4,9 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	static void Pause()
+	static void Pause(string level = "Car")
 	{
-		Play("load Car", "wait 0.5", "tap PauseButton", "wait 0.1");
+		Play("load " + level, "wait 0.5", "tap PauseButton", "wait 0.1");
 	}
 
 	// A touch that begins and ends on a world point, seen through the main camera.
@@ -224,7 +224,7 @@ public class MenuTests : GameTest
 		Assert.Equal(new Vector3(-320, 0, 0), main.localPosition);
 		Assert.Equal(640, edge.localScale.x);
 		Assert.Equal(new Vector3(-320, -edge.localScale.y / 2, 0), edge.localPosition);
-		Pause();
+		Pause("Horse");
 		Transform pause = Host.FindAny("PauseBG").transform;
 		Assert.Equal(new Vector3(640, 960, 1), pause.localScale);
 		Assert.Equal(new Vector3(-320, -960, 0), pause.localPosition);
