@@ -3,7 +3,7 @@ using UnityEngine;
 
 public abstract class SpriteRoot : MonoBehaviour
 {
-	public enum ANCHOR_METHOD { UPPER_LEFT, UPPER_CENTER, UPPER_RIGHT, MIDDLE_LEFT, MIDDLE_CENTER, MIDDLE_RIGHT, BOTTOM_LEFT, BOTTOM_CENTER, BOTTOM_RIGHT, TEXTURE_OFFSET }
+	public enum ANCHOR_METHOD { }
 }
 
 public class PackedSprite : SpriteRoot

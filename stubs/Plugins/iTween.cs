@@ -1,4 +1,4 @@
-// Stands in for iTween (Bob Berkebile's tween library): the calls the scripts make, every ease run linear.
+// Stands in for iTween, the tween library: the calls the scripts make, every ease run linear.
 using System;
 using System.Collections;
 using System.Collections.Generic;
