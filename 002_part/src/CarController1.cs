@@ -118,9 +118,7 @@ public class CarController1 : MonoBehaviour {
 		
 		if (isJumping == IsJump.NotJumping) {
 			
-			// Integer division, so the lerp rate steps in whole units: below 15 it is 0 and the
-			// armature freezes in place, for example after a hit has slowed the car down.
-			float speed = currSpeed / 15;
+			float speed = currSpeed / 15f;
 			if (lane == Lane.Left) {
 	
 				

@@ -90,9 +90,7 @@ public class CarControllerJousting : MonoBehaviour {
 		}
 		
 		if(isJumping == IsJump.NotJumping) {
-			// Integer division: lane change speed is 0 below currSpeed 15, so the horse cannot
-			// shift lanes before it gets moving.
-			float value = currSpeed/15;
+			float value = currSpeed/15f;
 			if(lane == Lane.Left) {
 				float val = Mathf.Lerp(armature.position.x, pos[0], Time.deltaTime * value);
 				Vector3 leftPos = armature.position;

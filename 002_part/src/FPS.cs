@@ -32,8 +32,8 @@ public class FPS : MonoBehaviour
 	{
 		timeleft -= Time.deltaTime;
 		// Sums per-frame rates, so the shown value is a mean of rates, scaled by timeScale, and
-		// reads zero while paused.
-		accum += Time.timeScale/Time.deltaTime;
+		// a paused frame adds zero.
+		accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;
 		++frames;
 		
 		// Interval ended - update GUI text and start new interval

@@ -14,6 +14,7 @@ public class InputController : MonoBehaviour
 	private 		Vector2 movedPos 				= Vector2.zero;
 	private 		float beganTime;
 	private 		float swipeThreshold;
+	private 		System.Action<TouchData> startGame;
 	
 	public void Start ()
 	{
@@ -30,7 +31,7 @@ public class InputController : MonoBehaviour
 		NewTouchController.AddLayer(this.gameObject, 31, renderCam, true );
 		NewTouchController.AddCallback(TouchPhase.Began, TouchBegan);
 		// Starts the run on any touch-down, alongside the swipe tracking.
-		NewTouchController.AddCallback(TouchPhase.Began, delegate(TouchData td) { StartGame(); });
+		NewTouchController.AddCallback(TouchPhase.Began, startGame = delegate(TouchData td) { StartGame(); });
 	}
 	
 	public void OnDisable()
@@ -41,7 +42,7 @@ public class InputController : MonoBehaviour
 	public void StartGame()
 	{
 		carController.StartRun();
-		NewTouchController.RemoveCallback(TouchPhase.Began, delegate(TouchData td) { StartGame(); });
+		NewTouchController.RemoveCallback(TouchPhase.Began, startGame);
 	}
 	
 	public void TouchBegan(TouchData td)

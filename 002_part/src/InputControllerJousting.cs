@@ -13,6 +13,7 @@ public class InputControllerJousting : MonoBehaviour {
 	private Vector2 movedPos;
 	private float beganTime;
 	private float swipeThreshold;
+	private System.Action<TouchData> startGame;
 	
 	public InputControllerJousting () {
 		swipeTimeThreshold = 0.7f;
@@ -35,7 +36,7 @@ public class InputControllerJousting : MonoBehaviour {
 		NewTouchController.AddLayer(gameObject, 31, renderCam, true);
 		NewTouchController.AddCallback(TouchPhase.Began,TouchBegan);
 		// This anonymous delegate makes the first touch start the run.
-		NewTouchController.AddCallback(TouchPhase.Began, delegate (TouchData td) {
+		NewTouchController.AddCallback(TouchPhase.Began, startGame = delegate (TouchData td) {
 			StartGame();
 		});
 	}
@@ -46,11 +47,8 @@ public class InputControllerJousting : MonoBehaviour {
 	
 	public void StartGame () {
 		carController.StartRun();
-		// A new anonymous delegate is a different instance from the one added in OnEnable, so this
-		// removal may not match it; StartRun guards itself with played.
-		NewTouchController.RemoveCallback(TouchPhase.Began, delegate (TouchData td) {
-			StartGame();
-		});
+		// Removes the delegate that OnEnable added, so later touches no longer call this.
+		NewTouchController.RemoveCallback(TouchPhase.Began, startGame);
 	}
 	
 	public void TouchBegan (TouchData td) {

@@ -66,7 +66,12 @@ public class Obstacle : MonoBehaviour
 			thisTransform.position = new Vector3(pos2[currPos], thisTransform.position.y, thisTransform.position.z + 6800);		
 		}
 		else if(thisTransform.name == "hurdle")
+		{
+			renderer.enabled 	= true;
+			collider.enabled	= true;
+			shadow.SetActive(true);
 			thisTransform.position = new Vector3(thisTransform.position.x, thisTransform.position.y, thisTransform.position.z + 33000);
+		}
 		else
 		{
 			currPos = Random.Range(0,3);
@@ -91,10 +96,10 @@ public class Obstacle : MonoBehaviour
 	
 	public void OnTriggerStay(Collider coll)
 	{
-		// An obstacle overlapping a star moves lane, while a "2pos" obstacle is hidden until its
-		// next reposition.
+		// An obstacle overlapping a star moves lane, while a "2pos" obstacle or the hurdle is hidden
+		// until its next reposition.
 		if(coll.gameObject.CompareTag("star"))
-			if(thisTransform.name != "2pos")
+			if(thisTransform.name != "2pos" && thisTransform.name != "hurdle")
 				Reposition(currPos);
 			else{
 				if(thisTransform.name != "hurdle")

@@ -10,8 +10,7 @@ public class ZombieAttackActivator : MonoBehaviour {
 	public void OnTriggerEnter(Collider coll) {
 		coll.animation.CrossFade("attack" + UnityEngine.Random.Range(1,3));
 		
-		// PlayNow queues shamble to start as soon as the attack is queued, blending in after 0.09
-		// s.
-		coll.animation.CrossFadeQueued("shamble", .09f, QueueMode.PlayNow);
+		// Shamble is queued to follow once the attack ends, blending in over 0.09 s.
+		coll.animation.CrossFadeQueued("shamble", .09f, QueueMode.CompleteOthers);
 	}
 }

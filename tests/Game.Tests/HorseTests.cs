@@ -163,10 +163,15 @@ public class HorseTests : GameTest
 		Assert.False(Get<Renderer>("2pos").enabled || Get<Collider>("2pos").enabled || Host.FindAny("2pos Shadow").activeSelf);
 		Play("load Horse", "tap");
 		Armature.canBeHit = false;
+		Find("Star 4.3").position = Find("hurdle").position;
+		Play("wait 0.1");
+		Assert.Equal(0, Find("hurdle").position.x);
+		Assert.False(Get<Renderer>("hurdle").enabled || Get<Collider>("hurdle").enabled || Host.FindAny("hurdle Shadow").activeSelf);
 		RideTo(13000);
 		Assert.Equal(4000 + 2 * 6800, Find("Obstacle").position.z);
 		Assert.Equal(7400 + 6800, Find("2pos").position.z);
 		Assert.Equal(12000 + 33000, Find("hurdle").position.z);
+		Assert.True(Get<Renderer>("hurdle").enabled && Get<Collider>("hurdle").enabled && Host.FindAny("hurdle Shadow").activeSelf);
 	}
 
 	[Fact]
