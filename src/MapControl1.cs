@@ -25,7 +25,7 @@ public class MapControl1 : MonoBehaviour {
 		CarController1 CarController;
 		CarController = this.cc;
 		if ((coll.name == "Armature")) {
-			this.StartCoroutine_Auto(this.ApplyMap());
+			this.StartCoroutine(this.ApplyMap());
 			// Each trigger pass raises the cap by 3, so top speed keeps climbing the longer the
 			// run lasts.
 			CarController.maxSpeed = (CarController.maxSpeed + 3);

@@ -71,7 +71,7 @@ public class SpeedUp1 : MonoBehaviour {
 			this.gameObject.transform.position = new Vector3(this.pos[UnityEngine.Random.Range(0, 3)], 22, (coll.transform.position.z + UnityEngine.Random.Range(50000, 85000)));
 			this.SetToGhost();
 			yield return new WaitForSeconds(8);
-			this.StartCoroutine_Auto(this.ReturnToNormal());
+			this.StartCoroutine(this.ReturnToNormal());
 		}
 		
 	}

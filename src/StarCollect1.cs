@@ -73,7 +73,7 @@ public class StarCollect1 : MonoBehaviour {
 		if (coll.CompareTag("star")) {
 			this.totalStars++;
 			this.stars++;
-			this.StartCoroutine_Auto(this.UpdateGUI());
+			this.StartCoroutine(this.UpdateGUI());
 			// Only the renderer is hidden; starsControl1 re-enables it when the group is recycled.
 			coll.renderer.enabled = false;
 		}

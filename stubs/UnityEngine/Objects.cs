@@ -243,7 +243,6 @@ namespace UnityEngine
 		public bool useGUILayout { get; set; } = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 
 		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
 
