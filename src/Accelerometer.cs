@@ -33,24 +33,24 @@ public class Accelerometer : MonoBehaviour
 			{
 				// Eases toward the lane by a fraction of deltaTime*9 each frame, e.g. at 60 fps
 				// about 15% of the gap.
-				float newZ = Mathf.Lerp(carTransform.position.x, pos[0], Time.deltaTime * 9);
-				Vector3 gg = carTransform.position;
-				gg.x = newZ;
-				carTransform.position = gg;
+				float newX = Mathf.Lerp(carTransform.position.x, pos[0], Time.deltaTime * 9);
+				Vector3 newPos = carTransform.position;
+				newPos.x = newX;
+				carTransform.position = newPos;
 			}
 			if(moveVector.x > .21f)
 			{
-				float newZ = Mathf.Lerp(carTransform.position.x, pos[2], Time.deltaTime * 9);
-				Vector3 gg = carTransform.position;
-				gg.x = newZ;
-				carTransform.position = gg;
+				float newX = Mathf.Lerp(carTransform.position.x, pos[2], Time.deltaTime * 9);
+				Vector3 newPos = carTransform.position;
+				newPos.x = newX;
+				carTransform.position = newPos;
 			}
 			else if(moveVector.x > -.16f && moveVector.x < .16f)
 			{
-				float newZ = Mathf.Lerp(carTransform.position.x, pos[1], Time.deltaTime * 9);
-				Vector3 gg = carTransform.position;
-				gg.x = newZ;
-				carTransform.position = gg;
+				float newX = Mathf.Lerp(carTransform.position.x, pos[1], Time.deltaTime * 9);
+				Vector3 newPos = carTransform.position;
+				newPos.x = newX;
+				carTransform.position = newPos;
 			}
 			
 		}

@@ -47,43 +47,43 @@ public class Accelerometer1 : MonoBehaviour
 			// course near the thresholds.
 			if (acc.x < -.21f)
 			{
-				float f = Mathf.Lerp(carTransform.position.x, pos[0], Time.deltaTime * speed);
-				carTransform.position = new Vector3(f, carTransform.position.y, carTransform.position.z);
+				float x = Mathf.Lerp(carTransform.position.x, pos[0], Time.deltaTime * speed);
+				carTransform.position = new Vector3(x, carTransform.position.y, carTransform.position.z);
 				if (transform.position.x < -50)
 				{
 					// Rotation is lerped on the raw quaternion y part, not an angle; rotatePos
 					// values are quaternion components.
-					float f2 = Mathf.Lerp(carTransform.rotation.y, rotatePos[1], Time.deltaTime * (speed / 3));
-					carTransform.rotation = new Quaternion(carTransform.rotation.x, f2, carTransform.rotation.z, carTransform.rotation.w);
+					float y = Mathf.Lerp(carTransform.rotation.y, rotatePos[1], Time.deltaTime * (speed / 3));
+					carTransform.rotation = new Quaternion(carTransform.rotation.x, y, carTransform.rotation.z, carTransform.rotation.w);
 				}
 				else
 				{
-					float f3 = Mathf.Lerp(carTransform.rotation.y, rotatePos[0], Time.deltaTime * speed);
-					carTransform.rotation = new Quaternion(carTransform.rotation.x, f3, carTransform.rotation.z, carTransform.rotation.w);
+					float y = Mathf.Lerp(carTransform.rotation.y, rotatePos[0], Time.deltaTime * speed);
+					carTransform.rotation = new Quaternion(carTransform.rotation.x, y, carTransform.rotation.z, carTransform.rotation.w);
 				}
 			}
 			// Not else-if with the left branch, but both cannot be true at once.
 			if (acc.x > .21f)
 			{
-				float f4 = Mathf.Lerp(carTransform.position.x, pos[2], Time.deltaTime * speed);
-				carTransform.position = new Vector3(f4, carTransform.position.y, carTransform.position.z);
+				float x = Mathf.Lerp(carTransform.position.x, pos[2], Time.deltaTime * speed);
+				carTransform.position = new Vector3(x, carTransform.position.y, carTransform.position.z);
 				if (transform.position.x > 50)
 				{
-					float f5 = Mathf.Lerp(carTransform.rotation.y, rotatePos[1], Time.deltaTime * (speed / 3));
-					carTransform.rotation = new Quaternion(carTransform.rotation.x, f5, carTransform.rotation.z, carTransform.rotation.w);
+					float y = Mathf.Lerp(carTransform.rotation.y, rotatePos[1], Time.deltaTime * (speed / 3));
+					carTransform.rotation = new Quaternion(carTransform.rotation.x, y, carTransform.rotation.z, carTransform.rotation.w);
 				}
 				else
 				{
-					float f6 = Mathf.Lerp(carTransform.rotation.y, rotatePos[2], Time.deltaTime * speed);
-					carTransform.rotation = new Quaternion(carTransform.rotation.x, f6, carTransform.rotation.z, carTransform.rotation.w);
+					float y = Mathf.Lerp(carTransform.rotation.y, rotatePos[2], Time.deltaTime * speed);
+					carTransform.rotation = new Quaternion(carTransform.rotation.x, y, carTransform.rotation.z, carTransform.rotation.w);
 				}
 			}
 			else if (acc.x > -.16f && acc.x < .16f)
 			{
-				float f7 = Mathf.Lerp(carTransform.position.x, pos[1], Time.deltaTime * speed);
-				carTransform.position = new Vector3(f7, carTransform.position.y, carTransform.position.z);
-				float f8 = Mathf.Lerp(carTransform.rotation.y, rotatePos[1], Time.deltaTime * speed);
-				carTransform.rotation = new Quaternion(carTransform.rotation.x, f8, carTransform.rotation.z, carTransform.rotation.w);
+				float x = Mathf.Lerp(carTransform.position.x, pos[1], Time.deltaTime * speed);
+				carTransform.position = new Vector3(x, carTransform.position.y, carTransform.position.z);
+				float y = Mathf.Lerp(carTransform.rotation.y, rotatePos[1], Time.deltaTime * speed);
+				carTransform.rotation = new Quaternion(carTransform.rotation.x, y, carTransform.rotation.z, carTransform.rotation.w);
 			}
 		}
 	}

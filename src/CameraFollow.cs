@@ -9,10 +9,10 @@ public class CameraFollow : MonoBehaviour
 	public void Update () 
 	{
 		// A 0..0 range always yields 0, pinning the camera to x = 0.
-		float clampedZ = Mathf.Clamp(transform.position.x, 0, 0);
+		float clampedX = Mathf.Clamp(transform.position.x, 0, 0);
 		
 		Vector3 temp = transform.position;
-		temp.x = clampedZ;
+		temp.x = clampedX;
 		transform.position = temp;
 	}
 	

@@ -90,40 +90,40 @@ public class CarControllerJousting : MonoBehaviour {
 		}
 		
 		if(isJumping == IsJump.NotJumping) {
-			float value = currSpeed/15f;
+			float speed = currSpeed/15f;
 			if(lane == Lane.Left) {
-				float val = Mathf.Lerp(armature.position.x, pos[0], Time.deltaTime * value);
+				float x = Mathf.Lerp(armature.position.x, pos[0], Time.deltaTime * speed);
 				Vector3 leftPos = armature.position;
-				leftPos.x = val;
+				leftPos.x = x;
 				armature.position = leftPos;
 				if(!isTurning) {
-					float val2 = Mathf.Lerp(armature.eulerAngles.y, rotatePos[1], Time.deltaTime * value);
+					float y = Mathf.Lerp(armature.eulerAngles.y, rotatePos[1], Time.deltaTime * speed);
 					Vector3 leftAngles = armature.eulerAngles;
-					leftAngles.y = val2;
+					leftAngles.y = y;
 					armature.eulerAngles = leftAngles;
 				}
 				else {
-					float val2 = Mathf.Lerp(armature.eulerAngles.y, rotatePos[0], Time.deltaTime * value);
+					float y = Mathf.Lerp(armature.eulerAngles.y, rotatePos[0], Time.deltaTime * speed);
 					Vector3 leftAngles = armature.eulerAngles;
-					leftAngles.y = val2;
+					leftAngles.y = y;
 					armature.eulerAngles = leftAngles;
 				}
 			}
 			else if(lane == Lane.Right) {
-				float val = Mathf.Lerp(armature.position.x, pos[2], Time.deltaTime * value);
+				float x = Mathf.Lerp(armature.position.x, pos[2], Time.deltaTime * speed);
 				Vector3 rightPos = armature.position;
-				rightPos.x = val;
+				rightPos.x = x;
 				armature.position = rightPos;
 				if(!isTurning) {
-					float val2 = Mathf.Lerp(armature.eulerAngles.y, rotatePos[1], Time.deltaTime * value);
+					float y = Mathf.Lerp(armature.eulerAngles.y, rotatePos[1], Time.deltaTime * speed);
 					Vector3 rightAngles = armature.eulerAngles;
-					rightAngles.y = val2;
+					rightAngles.y = y;
 					armature.eulerAngles = rightAngles;
 				}
 				else {
-					float val2 = Mathf.Lerp(armature.eulerAngles.y, rotatePos[2], Time.deltaTime * value);
+					float y = Mathf.Lerp(armature.eulerAngles.y, rotatePos[2], Time.deltaTime * speed);
 					Vector3 rightAngles = armature.eulerAngles;
-					rightAngles.y = val2;
+					rightAngles.y = y;
 					armature.eulerAngles = rightAngles;
 				}
 			}
@@ -131,14 +131,14 @@ public class CarControllerJousting : MonoBehaviour {
 				// In the centre lane the turning yaw is kept as set rather than eased, so the
 				// horse stays angled until isTurning clears.
 				if(!isTurning) {
-					float val2 = Mathf.Lerp(armature.eulerAngles.y, rotatePos[1], Time.deltaTime * value);
+					float y = Mathf.Lerp(armature.eulerAngles.y, rotatePos[1], Time.deltaTime * speed);
 					Vector3 centerAngles = armature.eulerAngles;
-					centerAngles.y = val2;
+					centerAngles.y = y;
 					armature.eulerAngles = centerAngles;
 				}
-				float val = Mathf.Lerp(armature.position.x, pos[1], Time.deltaTime * value);
+				float x = Mathf.Lerp(armature.position.x, pos[1], Time.deltaTime * speed);
 				Vector3 centerPos = armature.position;
-				centerPos.x = val;
+				centerPos.x = x;
 				armature.position = centerPos;
 			}
 			// Outside a jump, roll is zeroed and height pinned to the start height each step to

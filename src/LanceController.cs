@@ -11,7 +11,7 @@ public class LanceController : MonoBehaviour {
 	private Vector3 originalAngle;
 	private Vector3 originalPos;
 	public Collider lanceCollider;
-	private Transform thisTransfrom;
+	private Transform thisTransform;
 	
 	public LanceController () {
 		lanceJoustAngle = Vector3.zero;
@@ -19,9 +19,9 @@ public class LanceController : MonoBehaviour {
 	}
 	
 	public void Start () {
-		thisTransfrom = transform;
-		originalAngle = thisTransfrom.localEulerAngles;
-		originalPos = thisTransfrom.localPosition;
+		thisTransform = transform;
+		originalAngle = thisTransform.localEulerAngles;
+		originalPos = thisTransform.localPosition;
 		lanceCollider.enabled = false;
 		// The script stays disabled between jousts so FixedUpdate does no work while the lance is
 		// at rest.
@@ -30,30 +30,30 @@ public class LanceController : MonoBehaviour {
 	
 	public void FixedUpdate () {
 		if(jousting) {
-			Vector3 angles = thisTransfrom.localEulerAngles;
+			Vector3 angles = thisTransform.localEulerAngles;
 			// Each axis is lerped separately with LerpAngle so it wraps through 0/360 along the
 			// shortest way.
-			angles.x = Mathf.LerpAngle(thisTransfrom.localEulerAngles.x, lanceJoustAngle.x, t);
-			thisTransfrom.localEulerAngles = angles;
-			angles = thisTransfrom.localEulerAngles;
-			angles.y = Mathf.LerpAngle(thisTransfrom.localEulerAngles.y, lanceJoustAngle.y, t);
-			thisTransfrom.localEulerAngles = angles;
-			angles = thisTransfrom.localEulerAngles;
-			angles.z = Mathf.LerpAngle(thisTransfrom.localEulerAngles.z, lanceJoustAngle.z, t);
-			thisTransfrom.localEulerAngles = angles;
-			thisTransfrom.localPosition = Vector3.Slerp(thisTransfrom.localPosition, lanceJoustPos, t);
+			angles.x = Mathf.LerpAngle(thisTransform.localEulerAngles.x, lanceJoustAngle.x, t);
+			thisTransform.localEulerAngles = angles;
+			angles = thisTransform.localEulerAngles;
+			angles.y = Mathf.LerpAngle(thisTransform.localEulerAngles.y, lanceJoustAngle.y, t);
+			thisTransform.localEulerAngles = angles;
+			angles = thisTransform.localEulerAngles;
+			angles.z = Mathf.LerpAngle(thisTransform.localEulerAngles.z, lanceJoustAngle.z, t);
+			thisTransform.localEulerAngles = angles;
+			thisTransform.localPosition = Vector3.Slerp(thisTransform.localPosition, lanceJoustPos, t);
 		}
 		else {
-			Vector3 angles = thisTransfrom.localEulerAngles;
-			angles.x = Mathf.LerpAngle(thisTransfrom.localEulerAngles.x, originalAngle.x, t);
-			thisTransfrom.localEulerAngles = angles;
-			angles = thisTransfrom.localEulerAngles;
-			angles.y = Mathf.LerpAngle(thisTransfrom.localEulerAngles.y, originalAngle.y, t);
-			thisTransfrom.localEulerAngles = angles;
-			angles = thisTransfrom.localEulerAngles;
-			angles.z = Mathf.LerpAngle(thisTransfrom.localEulerAngles.z, originalAngle.z, t);
-			thisTransfrom.localEulerAngles = angles;
-			thisTransfrom.localPosition = Vector3.Slerp(thisTransfrom.localPosition, originalPos, t);
+			Vector3 angles = thisTransform.localEulerAngles;
+			angles.x = Mathf.LerpAngle(thisTransform.localEulerAngles.x, originalAngle.x, t);
+			thisTransform.localEulerAngles = angles;
+			angles = thisTransform.localEulerAngles;
+			angles.y = Mathf.LerpAngle(thisTransform.localEulerAngles.y, originalAngle.y, t);
+			thisTransform.localEulerAngles = angles;
+			angles = thisTransform.localEulerAngles;
+			angles.z = Mathf.LerpAngle(thisTransform.localEulerAngles.z, originalAngle.z, t);
+			thisTransform.localEulerAngles = angles;
+			thisTransform.localPosition = Vector3.Slerp(thisTransform.localPosition, originalPos, t);
 		}
 		// t grows by 0.02 each physics step with no clamp; used as a lerp factor it saturates at
 		// 1, about 50 steps after reset.

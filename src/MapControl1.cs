@@ -51,11 +51,11 @@ public class MapControl1 : MonoBehaviour {
 	}
 	
 	public virtual void Swap () {
-		Transform transform;
-		transform = null;
-		transform = this.next;
+		Transform tempMap;
+		tempMap = null;
+		tempMap = this.next;
 		this.next = this.current;
-		this.current = transform;
+		this.current = tempMap;
 		this.currEnd = this.current.FindChild("end");
 		this.nextStart = this.next.FindChild("start");
 	}

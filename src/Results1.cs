@@ -44,19 +44,19 @@ public class Results1 : MonoBehaviour {
 	
 	public virtual IEnumerator Total () {
 		int total;
-		Hashtable x;
+		Hashtable parms;
 		// Multiplier scales stars plus distance, e.g. x3 with 20 stars and 400 distance gives
 		// 1260.
 		total = (this.sc.multiplier * (this.sc.totalStars + this.myScore.score));
 		PluginsController.ReportScore(total, "YOUR_LEADERBOARD_ID");
-		x = new Hashtable();
-		x.Add("from", 0);
-		x.Add("to", total);
-		x.Add("onupdate", "updateFromValue");
-		x.Add("time", 2);
+		parms = new Hashtable();
+		parms.Add("from", 0);
+		parms.Add("to", total);
+		parms.Add("onupdate", "updateFromValue");
+		parms.Add("time", 2);
 		// iTween calls updateFromValue each frame, counting the label from 0 to total over 2
 		// seconds.
-		iTween.ValueTo(this.gameObject, x);
+		iTween.ValueTo(this.gameObject, parms);
 		// The high score is only overwritten by a strictly greater total.
 		if (total > PlayerPrefs.GetInt("highScore")) {
 			PlayerPrefs.SetInt("highScore", total);
@@ -72,12 +72,12 @@ public class Results1 : MonoBehaviour {
 	}
 	
 	public virtual void Show () {
-		Hashtable x;
-		x = new Hashtable();
-		x.Add("position", new Vector3(532, 36, 0));
-		x.Add("easetype", "easeInOutQuart");
-		x.Add("time", 0.6f);
-		x.Add("islocal", true);
-		iTween.MoveTo(this.gameObject, x);
+		Hashtable parms;
+		parms = new Hashtable();
+		parms.Add("position", new Vector3(532, 36, 0));
+		parms.Add("easetype", "easeInOutQuart");
+		parms.Add("time", 0.6f);
+		parms.Add("islocal", true);
+		iTween.MoveTo(this.gameObject, parms);
 	}
 }

@@ -34,9 +34,9 @@ public class SpeedUp : MonoBehaviour {
 	/// </summary>
 	public IEnumerator OnTriggerEnter (Collider coll) {
 		if(coll.tag == "star") {
-			int temp = dir;
+			int oldDir = dir;
 			for(int i = 0; i < 3; i++)
-				if(i == temp) {
+				if(i == oldDir) {
 					if(i == 0 || i == 1)
 						dir++;
 					if(i == 2)
@@ -48,11 +48,11 @@ public class SpeedUp : MonoBehaviour {
 			transform.position = newPos;
 		}
 		if(coll.tag == "player") {
-			int temp = cc.currSpeed;
+			int oldSpeed = cc.currSpeed;
 			Sounds.Play(clip);
 			// The boost is relative to the speed at pickup time; after 9 seconds the cap settles 5
 			// above that speed, so each pickup raises the cap a little.
-			cc.maxSpeed = temp + 60;
+			cc.maxSpeed = oldSpeed + 60;
 			gameObject.transform.position = new Vector3
 						  (
 						  		pos[Random.Range(0, 3)],
@@ -60,7 +60,7 @@ public class SpeedUp : MonoBehaviour {
 						  		coll.transform.position.z + Random.Range(50000, 85000)
 						  );			
 			yield return new WaitForSeconds(9);
-			cc.maxSpeed = temp + 5;
+			cc.maxSpeed = oldSpeed + 5;
 		}
 	}
 	

@@ -31,25 +31,25 @@ public class SpeedUp1 : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator OnTriggerEnter (Collider coll) {
+		int oldDir;
 		int i;
-		int i1;
 		float num;
 		Vector3 vector3;
 		// Touching a star group means both occupy a lane, so the boost steps to the next lane,
 		// wrapping 2 back to 0.
 		if ((coll.tag == "star")) {
-			i = this.dir;
-			i1 = 0;
-			while ((i1 < 3)) {
-				if ((i1 == i)) {
-					if (((i1 == 0) || (i1 == 1))) {
+			oldDir = this.dir;
+			i = 0;
+			while ((i < 3)) {
+				if ((i == oldDir)) {
+					if (((i == 0) || (i == 1))) {
 						this.dir++;
 					}
-					if ((i1 == 2)) {
+					if ((i == 2)) {
 						this.dir = 0;
 					}
 				}
-				i1++;
+				i++;
 			}
 			this.dir = Mathf.Clamp(this.dir, 0, 2);
 			num = this.pos[this.dir];

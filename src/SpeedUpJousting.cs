@@ -35,11 +35,11 @@ public class SpeedUpJousting : MonoBehaviour {
 	public IEnumerator OnTriggerEnter(Collider coll) {
 			if(coll.tag == "star") {
 				
-				int l = dir;
+				int oldDir = dir;
 				// Shifts one lane right, wrapping lane 2 back to 0, to move off an overlapping
 				// star.
 				for(int i = 0 ; i < 3 ; i++) {
-					if(i == l) {
+					if(i == oldDir) {
 						if(i == 0 || i == 1)
 							dir++;
 						if(i == 2)

@@ -28,7 +28,7 @@ public class starsControl1 : MonoBehaviour {
 		vector3 = this.transform.position;
 		vector3.x = num;
 		this.transform.position = vector3;
-		base.InvokeRepeating("FixedUpdates", 0.1f, 0.1f);
+		base.InvokeRepeating("Updates", 0.1f, 0.1f);
 	}
 	
 	public virtual IEnumerator OnTriggerEnter (Collider coll) {
@@ -40,7 +40,7 @@ public class starsControl1 : MonoBehaviour {
 		}
 	}
 	
-	public virtual void FixedUpdates () {
+	public virtual void Updates () {
 		if ((this.transform.position.z < this.destroyer.position.z)) {
 			this.Reposition();
 		}
