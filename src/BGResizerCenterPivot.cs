@@ -5,7 +5,7 @@ public class BGResizerCenterPivot : MonoBehaviour
 
 	void Start ()
 	{
-		float thisRatio = (float)Screen.width / (float)Screen.height;
+		float thisRatio = (float)Screen.width / Screen.height;
 		// Only screens wider than 0.6 width per height are rescaled; narrower ones keep the
 		// authored scale and position.
 		if (thisRatio > 0.6f)

@@ -108,7 +108,7 @@ public class CarController1 : MonoBehaviour {
 				// Integer truncation makes this decay fast: (int)Lerp(currSpeed, 0, dt) drops at
 				// least 1 per step while currSpeed is positive, e.g. 30 at dt 0.02 gives 29.4,
 				// truncated to 29, so the car always reaches a full stop.
-				currSpeed = (int)Mathf.Lerp ((float)currSpeed, 0, Time.deltaTime );
+				currSpeed = (int)Mathf.Lerp (currSpeed, 0, Time.deltaTime );
 				gallopAnim["gallop"].speed = Mathf.Lerp (gallopAnim["gallop"].speed, 0, Time.deltaTime);
 			}
 			
@@ -172,18 +172,14 @@ public class CarController1 : MonoBehaviour {
 			
 			
 			
-			int rot = 0;
-			
 			// While running on the ground the roll is forced to zero, which wipes out any tilt
 			// left over from the jump or landing.
-			armature.eulerAngles = new Vector3 (armature.eulerAngles.x, armature.eulerAngles.y, rot);
+			armature.eulerAngles = new Vector3 (armature.eulerAngles.x, armature.eulerAngles.y, 0);
 			
-			
-			float _y = originalY;
 			
 			// The y position is snapped back every grounded step because the uneven track would
 			// otherwise pull the armature's height away from the value stored in Start.
-			armature.position = new Vector3 (armature.position.x, _y, armature.position.z);
+			armature.position = new Vector3 (armature.position.x, originalY, armature.position.z);
 		
 			// t climbs back toward 1 on the ground, but Jump, Drop and ResumeGallop all reset it
 			// to 0 before using it.
@@ -243,9 +239,7 @@ public class CarController1 : MonoBehaviour {
 		// and this matches the shadow scale durations.
 		Invoke ("Drop", time);
 		
-		float y = 90f;
-
-		armature.eulerAngles = new Vector3 (armature.eulerAngles.x, y, armature.eulerAngles.z);
+		armature.eulerAngles = new Vector3 (armature.eulerAngles.x, 90f, armature.eulerAngles.z);
 	}
 	public void Drop() {
 		

@@ -23,15 +23,12 @@ public class MapControl : MonoBehaviour
 	
 	public void OnTriggerEnter(Collider coll)
 	{
-		CarController _cc = cc;
-		Accelerometer _accel = accel;
-		
 		if(coll.name == "Car" && coll.tag == "player")
 			{
 				StartCoroutine(ApplyMap());
 				// Each map segment passed raises the car's top speed by 3.
-				_cc.maxSpeed += 3;
-				_accel.maxSpeed += .5f;
+				cc.maxSpeed += 3;
+				accel.maxSpeed += .5f;
 			}
 	}
 		

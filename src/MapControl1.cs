@@ -22,29 +22,24 @@ public class MapControl1 : MonoBehaviour {
 	}
 
 	public virtual void OnTriggerEnter (Collider coll) {
-		CarController1 CarController;
-		CarController = this.cc;
 		if ((coll.name == "Armature")) {
 			this.StartCoroutine(this.ApplyMap());
 			// Each trigger pass raises the cap by 3, so top speed keeps climbing the longer the
 			// run lasts.
-			CarController.maxSpeed = (CarController.maxSpeed + 3);
+			this.cc.maxSpeed = (this.cc.maxSpeed + 3);
 		}
 	}
 	
 	public virtual IEnumerator ApplyMap () {
 		// The delay lets the rider clear the old piece before it is moved ahead.
 		yield return new WaitForSeconds(0.6f);
-		float num;
-		Vector3 vector3;
-		num = this.currEnd.position.z;
-		vector3 = this.next.position;
-		vector3.z = num;
-		this.next.position = vector3;
-		num = this.currEnd.position.z;
-		vector3 = this.transform.position;
-		vector3.z = num;
-		this.transform.position = vector3;
+		Vector3 newPos;
+		newPos = this.next.position;
+		newPos.z = this.currEnd.position.z;
+		this.next.position = newPos;
+		newPos = this.transform.position;
+		newPos.z = this.currEnd.position.z;
+		this.transform.position = newPos;
 		// Swap must come after the moves, since currEnd still has to refer to the piece being
 		// left.
 		this.Swap();

@@ -20,7 +20,6 @@ public class MapControlJousting : MonoBehaviour {
 	}
 	
 	public void OnTriggerEnter (Collider coll) {
-		CarControllerJousting cc = this.cc;
 		// Only the object named "Armature" triggers the swap, so other colliders passing through
 		// are ignored.
 		if(coll.name == "Armature") {

@@ -158,6 +158,6 @@ public class NewTouchController : MonoBehaviour
 		if (!element || !element.activeInHierarchy || !element.collider || !element.collider.enabled)
 			return false;
 		RaycastHit hit;
-		return element.collider.Raycast(layer.camera.ScreenPointToRay((Vector3)pos), out hit, float.MaxValue);
+		return element.collider.Raycast(layer.camera.ScreenPointToRay(pos), out hit, float.MaxValue);
 	}
 }

@@ -22,16 +22,14 @@ public class Obstacle : MonoBehaviour
 		thisTransform = transform;
 		if(gameObject.name == "2pos")
 		{
-			float num = pos2[Random.Range(0,2)];
 			Vector3 newPos 		= thisTransform.localPosition;
-			newPos.x			= num;
+			newPos.x			= pos2[Random.Range(0,2)];
 			thisTransform.localPosition = newPos;
 		}
 		else if(gameObject.name != "hurdle")
 		{
-			float num = pos[Random.Range(0,3)];
 			Vector3 newPos 		= thisTransform.localPosition;
-			newPos.x			= num;
+			newPos.x			= pos[Random.Range(0,3)];
 			thisTransform.localPosition = newPos;
 		}
 		
@@ -87,9 +85,8 @@ public class Obstacle : MonoBehaviour
 			currPos = Random.Range(0,3);
 		}
 		
-		float newPos				= pos[currPos];
 		Vector3 position 			= thisTransform.position;
-		position.x					= newPos;
+		position.x					= pos[currPos];
 		
 		thisTransform.position		= position;
 	}

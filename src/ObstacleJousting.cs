@@ -20,8 +20,7 @@ public class ObstacleJousting : MonoBehaviour {
 	
 	public void Start() {
 		thisTransform = transform;
-		float ctemp = pos[UnityEngine.Random.Range(0,3)];
-		thisTransform.position = new Vector3(ctemp, thisTransform.position.y, thisTransform.position.z);
+		thisTransform.position = new Vector3(pos[UnityEngine.Random.Range(0,3)], thisTransform.position.y, thisTransform.position.z);
 		// Polled every 0.1 s rather than each frame; an obstacle can pass the destroyer by up to
 		// one interval's travel before it is moved.
 		InvokeRepeating("Updates", .1f, .1f);
@@ -50,8 +49,7 @@ public class ObstacleJousting : MonoBehaviour {
 	public void Reposition(int exemptPos) {
 			while(exemptPos == currPos)
 				currPos = UnityEngine.Random.Range(0,3);
-			float ctemp = pos[currPos];
-			thisTransform.position = new Vector3(ctemp, thisTransform.position.y, thisTransform.position.z);	
+			thisTransform.position = new Vector3(pos[currPos], thisTransform.position.y, thisTransform.position.z);	
 	}
 	
 	public void OnTriggerStay(Collider coll) {

@@ -18,7 +18,7 @@ public class Results1 : MonoBehaviour {
 	public GameObject fadingTap;
 	
 	public virtual void Awake () {
-		this.tc = TouchController.New() as TouchController;
+		this.tc = TouchController.New();
 	}
 	
 	public virtual void Start () {

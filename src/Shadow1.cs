@@ -8,11 +8,9 @@ public class Shadow1 : MonoBehaviour {
 	
 	// Update is called once per frame
 	public virtual void Update () {
-		float num;
-		Vector3 vector3;
-		num = this.target.position.x;
-		vector3 = this.transform.position;
-		vector3.x = num;
-		this.transform.position = vector3;
+		Vector3 newPos;
+		newPos = this.transform.position;
+		newPos.x = this.target.position.x;
+		this.transform.position = newPos;
 	}
 }

@@ -33,8 +33,7 @@ public class SpeedUp1 : MonoBehaviour {
 	public virtual IEnumerator OnTriggerEnter (Collider coll) {
 		int oldDir;
 		int i;
-		float num;
-		Vector3 vector3;
+		Vector3 newPos;
 		// Touching a star group means both occupy a lane, so the boost steps to the next lane,
 		// wrapping 2 back to 0.
 		if ((coll.tag == "star")) {
@@ -52,10 +51,9 @@ public class SpeedUp1 : MonoBehaviour {
 				i++;
 			}
 			this.dir = Mathf.Clamp(this.dir, 0, 2);
-			num = this.pos[this.dir];
-			vector3 = this.transform.position;
-			vector3.x = num;
-			this.transform.position = vector3;
+			newPos = this.transform.position;
+			newPos.x = this.pos[this.dir];
+			this.transform.position = newPos;
 			yield break;
 		}
 		

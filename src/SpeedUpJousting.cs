@@ -48,8 +48,7 @@ public class SpeedUpJousting : MonoBehaviour {
 				}
 				
 				dir = Mathf.Clamp(dir, 0, 2);
-				float ctemp = pos[dir];
-				transform.position = new Vector3(ctemp, transform.position.y, transform.position.z);
+				transform.position = new Vector3(pos[dir], transform.position.y, transform.position.z);
 			}
 			else if(coll.name == "Armature") {
 				cc.carColl.canBeHit = false;

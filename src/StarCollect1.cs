@@ -27,26 +27,24 @@ public class StarCollect1 : MonoBehaviour {
 		// The bar's authored height is taken as its full height; fill is stars/starsRequired of
 		// it.
 		this.starsGUIRatio = this.starsBar.localScale.y;
-		float num;
-		Vector3 vector3;
-		num = (this.starsGUIRatio * this.stars / this.starsRequired);
-		vector3 = this.starsBar.localScale;
-		vector3.y = num;
-		this.starsBar.localScale = vector3;
+		Vector3 scale;
+		scale = this.starsBar.localScale;
+		scale.y = (this.starsGUIRatio * this.stars / this.starsRequired);
+		this.starsBar.localScale = scale;
 	}
 	
 	// Update is called once per frame
 	public virtual void Update () {
-		Vector3 vector3;
+		Vector3 scale;
 		if (this.grow) {
 			// A full bar resets stars, raises the multiplier and asks 3 more stars for the next
 			// level, e.g. 30 then 33.
 			if ((this.starsBar.localScale.y >= this.starsGUIRatio)) {
 				this.stars = 0;
 				this.valToAdd = 0;
-				vector3 = this.starsBar.localScale;
-				vector3.y = 0;
-				this.starsBar.localScale = vector3;
+				scale = this.starsBar.localScale;
+				scale.y = 0;
+				this.starsBar.localScale = scale;
 				this.multiplier++;
 				this.starsRequired = (this.starsRequired + 3);
 				this.multiplierGUI.text = "x " + this.multiplier.ToString();
@@ -58,14 +56,12 @@ public class StarCollect1 : MonoBehaviour {
 			
 			// Eases the bar towards its target; it only moves during the 0.6 s after each pickup,
 			// so it may stop short of the target.
-			float num4 = Mathf.Lerp(this.starsBar.localScale.y, this.valToAdd, (4 * Time.deltaTime));
-			vector3 = this.starsBar.localScale;
-			vector3.y = num4;
-			this.starsBar.localScale = vector3;
-			float num5 = Mathf.Clamp(this.starsBar.localScale.y, 0, this.starsGUIRatio);
-			vector3 = this.starsBar.localScale;
-			vector3.y = num5;
-			this.starsBar.localScale = vector3;
+			scale = this.starsBar.localScale;
+			scale.y = Mathf.Lerp(this.starsBar.localScale.y, this.valToAdd, (4 * Time.deltaTime));
+			this.starsBar.localScale = scale;
+			scale = this.starsBar.localScale;
+			scale.y = Mathf.Clamp(this.starsBar.localScale.y, 0, this.starsGUIRatio);
+			this.starsBar.localScale = scale;
 		}
 	}
 	

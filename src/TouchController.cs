@@ -67,8 +67,6 @@ public class TouchController : MonoBehaviour
 		// iPhone(or any screen that supports multi-touch) touches
 		if(Input.touchCount > 0)
 		{
-			touch = new Touch();
-			
 			// With several fingers down, getLastTouch picks the newest touch instead of the first
 			// one.
 			if(getLastTouch)
@@ -226,7 +224,7 @@ public class TouchController : MonoBehaviour
   	/// </summary>
 	public bool Cancelled()
 	{
-		return phase == TouchPhase.Canceled;;
+		return phase == TouchPhase.Canceled;
 	}
 	
 	/// <summary>
@@ -238,9 +236,9 @@ public class TouchController : MonoBehaviour
 		if(!obj.activeInHierarchy) return false;
 		// Needs a camera tagged MainCamera; the ray is tested only against obj's own collider, up
 		// to 1000 units.
-		Ray ray = Camera.main.ScreenPointToRay((Vector3)pos);
-		RaycastHit hit = new RaycastHit();
-		return obj.collider.Raycast(ray, out hit, 1000.0f) ? true : false;
+		Ray ray = Camera.main.ScreenPointToRay(pos);
+		RaycastHit hit;
+		return obj.collider.Raycast(ray, out hit, 1000.0f);
 	}
 	
 	

@@ -30,8 +30,7 @@ public class ZombieObstacle : MonoBehaviour {
 	
 	public void Start() {
 		thisTransform = transform;
-		float ctemp = pos[UnityEngine.Random.Range(0,3)];
-		thisTransform.position = new Vector3(ctemp, thisTransform.position.y, thisTransform.position.z);
+		thisTransform.position = new Vector3(pos[UnityEngine.Random.Range(0,3)], thisTransform.position.y, thisTransform.position.z);
 		
 		// Attack animations at half speed.
 		anim["attack2"].speed = .5f;

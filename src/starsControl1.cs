@@ -22,12 +22,10 @@ public class starsControl1 : MonoBehaviour {
 	}
 	
 	public virtual void Start () {
-		float num;
-		Vector3 vector3;
-		num = this.pos[UnityEngine.Random.Range(0, 3)];
-		vector3 = this.transform.position;
-		vector3.x = num;
-		this.transform.position = vector3;
+		Vector3 newPos;
+		newPos = this.transform.position;
+		newPos.x = this.pos[UnityEngine.Random.Range(0, 3)];
+		this.transform.position = newPos;
 		base.InvokeRepeating("Updates", 0.1f, 0.1f);
 	}
 	
