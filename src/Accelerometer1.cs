@@ -32,8 +32,8 @@ public class Accelerometer1 : MonoBehaviour
 	{
 		carTransform = transform;
 		currSpeed = maxSpeed;
-		// -1 keeps the screen from sleeping, since play is by tilt with no touches.
-		Screen.sleepTimeout = -1;
+		// Keeps the screen from sleeping, since play is by tilt with no touches.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	public void Update()

@@ -7,7 +7,7 @@ public class PauseMenuBGResizer : MonoBehaviour
 	{
 		float scaleRatio = transform.localScale.x/transform.localScale.y;
 		
-		float leftScreenExtents = Camera.main.ScreenToWorldPoint(new Vector3(0,0,0)).x;
+		float leftScreenExtents = Camera.main.ScreenToWorldPoint(Vector3.zero).x;
 		float rightScreenExtents = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width,0,0)).x;
 		
 		float screenWidth = rightScreenExtents - leftScreenExtents;
