@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The car runner (jobs 13-19) through the "Car" level; with seed 1 the groups Coins and Coins2 sit in lane -85,
+// The car runner through the "Car" level; with seed 1 the groups Coins and Coins2 sit in lane -85,
 // Coins3 in lane 0, the speed-up in lane 80 at z 8287.
 public class CarTests : GameTest
 {
@@ -24,7 +24,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_TapStartsTheCarAndHidesThePrompt()
+	public void TapStartsTheCarAndHidesThePrompt()
 	{
 		Play("load Car", "wait 1");
 		Assert.False(Car.started);
@@ -42,7 +42,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_TiltSteersToTheSideLanesAndBack()
+	public void TiltSteersToTheSideLanesAndBack()
 	{
 		Play("load Car", "tap", "tilt 0.5", "wait 1");
 		Assert.Equal(85, At("Car").x, 1);
@@ -55,7 +55,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_StarsAreCollectedAndGroupsMoveAhead()
+	public void StarsAreCollectedAndGroupsMoveAhead()
 	{
 		Play("load Car", "tap");
 		Steer(At("Coins").x);
@@ -76,7 +76,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_SpeedUpStepsOutOfStarLanesAndBoostsForNineSeconds()
+	public void SpeedUpStepsOutOfStarLanesAndBoostsForNineSeconds()
 	{
 		Play("load Car", "wait 0.1");
 		Transform pickup = Host.FindAny("SpeedUp").transform;
@@ -97,7 +97,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_PassingTheTriggerMovesThePieceBehindToTheFront()
+	public void PassingTheTriggerMovesThePieceBehindToTheFront()
 	{
 		Play("load Car", "tap");
 		Until(() => At("Car").z > 1100);
@@ -113,7 +113,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_EnemyStopsTheCarAndTheResultsCountUp()
+	public void EnemyStopsTheCarAndTheResultsCountUp()
 	{
 		Play("load Car", "tap");
 		Until(() => Car.isHit);
@@ -137,7 +137,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_ScoreFpsCameraCollisionAndStarLog()
+	public void ScoreFpsCameraCollisionAndStarLog()
 	{
 		PlayerPrefs.SetInt("highScore", 250);
 		Play("load Car", "tap", "wait 3");

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The horse runner (jobs 20 to 27) and the rules of its swipes, jumps, stars, results and speed-up ghost.
+// The horse runner and the rules of its swipes, jumps, stars, results and speed-up ghost.
 public class HorseTests : GameTest
 {
 	static Transform Find(string name) => Host.FindAny(name).transform;

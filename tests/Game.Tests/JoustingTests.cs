@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The jousting rider (jobs 28 to 32) and the rules of its jumps, its crash and its results.
+// The jousting rider and the rules of its jumps, its crash and its results.
 public class JoustingTests : GameTest
 {
 	int lane = 1;
