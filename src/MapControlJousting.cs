@@ -31,16 +31,16 @@ public class MapControlJousting : MonoBehaviour {
 	public IEnumerator ApplyMap () {
 		// The delay lets the player pass into the next segment before the old one is moved ahead.
 		yield return new WaitForSeconds(0.6f);
-		float val = currEnd.position.z;
+		float newZ = currEnd.position.z;
 		// The segment just left is moved to the far end of the current one, leapfrogging the pair
 		// endlessly.
-		Vector3 temp = next.position;
-		temp.z = val;
-		next.position = temp;
+		Vector3 oldPos = next.position;
+		oldPos.z = newZ;
+		next.position = oldPos;
 		
-		float val2 = currEnd.position.z;
+		float newZ2 = currEnd.position.z;
 		Vector3 newPos = transform.position;
-		newPos.z = val2;
+		newPos.z = newZ2;
 		// The trigger moves with it so it fires again at the end of the new segment.
 		transform.position = newPos;
 		
